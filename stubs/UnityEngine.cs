@@ -115,11 +115,11 @@ namespace UnityEngine
             MethodInfo chosen = null;
             foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                ParameterInfo[] parameters = method.GetParameters();
                 if (method.Name != methodName)
                 {
                     continue;
                 }
+                ParameterInfo[] parameters = method.GetParameters();
                 if (value != null && parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(value))
                 {
                     method.Invoke(target, new[] { value });
