@@ -34,7 +34,7 @@ public class JarMachineColliderHandler : MonoBehaviour
             // again mid-tween.
             GetComponent<BoxCollider2D>().enabled = false;
             other.transform.parent = transform;
-            iTween.MoveTo(other.gameObject, iTween.Hash("x", -5.0f, "y", -4.0f, "time", .5f, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "EnableBoxColliderOfMask", "oncompletetarget", this.gameObject));
+            iTween.MoveTo(other.gameObject, iTween.Hash("x", -5.0f, "y", -4.0f, "time", .5f, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "EnableBoxColliderOfMask", "oncompletetarget", this.gameObject));
         }
 
     }

@@ -104,7 +104,8 @@ public class MoveLeftRight : MonoBehaviour
 
     public void PlayCarHorn()
     {
-        // The horn repeats every 5 seconds while on; the second call cancels the repeat.
+        // The invoked call 5 seconds later turns the horn off again; a second click turns it off
+        // sooner and cancels that call.
         playhorn = !playhorn;
         if (playhorn)
         {

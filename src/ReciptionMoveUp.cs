@@ -12,7 +12,7 @@ public class ReciptionMoveUp : MonoBehaviour
         // Resetting to the origin first makes the rise start from the same place every time the
         // object starts.
         transform.localPosition = Vector3.zero;
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", 0.0f, "y", 25f, "time", 1, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "ActivateCashMachineBtn", "oncompletetarget", this.gameObject));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", 0.0f, "y", 25f, "time", 1, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "ActivateCashMachineBtn", "oncompletetarget", this.gameObject));
 
     }
 

@@ -72,7 +72,7 @@ public class ToyPickerMachineControllers : MonoBehaviour
     public void MoveHandleDown()
     {
         SoundManager.Instance.PlayObjectsSounds(43);
-        iTween.RotateTo(downBtn, iTween.Hash("x", -148, "time", 1, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "RotateHandleBack", "oncompletetarget", this.gameObject));
+        iTween.RotateTo(downBtn, iTween.Hash("x", -148, "time", 1, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "RotateHandleBack", "oncompletetarget", this.gameObject));
         // The hand collider is turned on only during a descent, so items are grabbed only then.
         handCollider.enabled = true;
         handle.GetComponent<Animation>().Play();
@@ -80,22 +80,22 @@ public class ToyPickerMachineControllers : MonoBehaviour
 
     void RotateHandleBack()
     {
-        iTween.RotateTo(downBtn, iTween.Hash("x", -148, "time", 1, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
+        iTween.RotateTo(downBtn, iTween.Hash("x", 0, "time", 1, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
     }
 
     public void FinalBtnClicked()
     {
         SoundManager.Instance.playParticleSound();
-        iTween.RotateTo(jarLeft, iTween.Hash("z", -35, "time", .5f, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
-        iTween.RotateTo(jarRight, iTween.Hash("z", 45, "time", .5f, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "JarRotateBack", "oncompletetarget", this.gameObject));
+        iTween.RotateTo(jarLeft, iTween.Hash("z", -35, "time", .5f, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
+        iTween.RotateTo(jarRight, iTween.Hash("z", 45, "time", .5f, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", "JarRotateBack", "oncompletetarget", this.gameObject));
 
         // Drops the item while the jars open; with no child on the hand, nothing is moved.
         DropItem();
     }
     void JarRotateBack()
     {
-        iTween.RotateTo(jarLeft, iTween.Hash("z", -0.18f, "time", 1, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
-        iTween.RotateTo(jarRight, iTween.Hash("z", 0.000f, "time", 1, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
+        iTween.RotateTo(jarLeft, iTween.Hash("z", -0.18f, "time", 1, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
+        iTween.RotateTo(jarRight, iTween.Hash("z", 0.000f, "time", 1, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty));
 
     }
 
@@ -109,7 +109,7 @@ public class ToyPickerMachineControllers : MonoBehaviour
             // Moving the item out of the hand's hierarchy keeps it from following the hand as it
             // moves.
             tempObj.transform.parent = itemContainer.transform;
-            iTween.MoveTo(tempObj, iTween.Hash("y", 180f, "time", 0.50f, "eastype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty, "oncompletetarget", this.gameObject));
+            iTween.MoveTo(tempObj, iTween.Hash("y", 180f, "time", 0.50f, "easetype", iTween.EaseType.easeOutBounce, "islocal", true, "oncomplete", string.Empty, "oncompletetarget", this.gameObject));
         }
     }
 

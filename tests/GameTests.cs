@@ -160,6 +160,7 @@ public class GameTests
         Run("wait 2");
         Assert.Equal(180, Find("Toy").transform.localPosition.y, 2);
         Assert.Equal(0, Find("JarRight").transform.localEulerAngles.z, 2);
+        Assert.Equal(0, Find("DownBtn").transform.localEulerAngles.x, 2);
     }
 
     [Fact]
