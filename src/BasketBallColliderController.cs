@@ -7,7 +7,6 @@ public class BasketBallColliderController : MonoBehaviour
 {
     GameObject TempBall;
     string Name;
-    GameObject Generated;
     // Use this for initialization
     void Start()
     {
@@ -51,11 +50,10 @@ public class BasketBallColliderController : MonoBehaviour
     void EnableBallCollider()
     {
 
-        Generated = TempBall;
         // Destroy takes effect at the end of the frame, so TempBall can still be copied just after
         // this call.
         Destroy(TempBall);
-        GameObject T = Instantiate(Generated, DragAndDropCaltalia.Instance.ItemParent.transform);
+        GameObject T = Instantiate(TempBall, DragAndDropCaltalia.Instance.ItemParent.transform);
         T.GetComponent<Image>().enabled = true;
         T.GetComponent<BoxCollider2D>().enabled = true;
         // The new ball appears at a fixed local spot under the item parent.
