@@ -54,7 +54,7 @@ public class GameTests
         return Time.time - start;
     }
 
-    // The jobs, one test each.
+    // What each script does, one test each.
 
     [Fact]
     public void HoopCatchesTheBallAndPutsANewOneBack()
@@ -298,7 +298,7 @@ public class GameTests
         Assert.Null(Playing());
     }
 
-    // The rules the jobs rest on.
+    // The rules those rest on.
 
     [Fact]
     public void SpriteListAndRocketClipsWrapAround()
